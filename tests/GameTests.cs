@@ -1,0 +1,117 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class GameTests
+{
+    [Fact]
+    public void StartShowsBannerLocksGunsForTwoSecondsAndDropsRowsWithOneGap()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("1");
+        Assert.NotNull(GameObject.Find("GameStart"));
+        Assert.Equal(1, Play.Count("♪ gamestart"));
+        Assert.Equal("drums/drum0", scene.main.drumSprite[0].GetComponent<SpriteRenderer>().sprite.name);
+
+        scene.Play("100");
+        scene.Play("Gun3");
+        Assert.Equal(0, Play.Count("♪ drum"));
+
+        scene.Play("200");
+        Assert.Null(GameObject.Find("GameStart"));
+        for (int row = 0; row < 4; row++)
+            Assert.Equal(4, Enumerable.Range(0, 5).Count(c => GlobalMono.bk_ay[c, row] != null));
+    }
+
+    [Fact]
+    public void TapFiresUpItsColumnOnceWithinTheReloadDelay()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("130");
+        scene.Play("Gun2");
+        GameObject missile = GameObject.Find("Missile(Clone)");
+        Assert.Equal(-1, missile.transform.position.x);
+        Assert.Equal(1, Play.Count("♪ drum0-"));
+
+        scene.Play("Gun2");
+        Assert.Equal(1, Play.Count("♪ drum"));
+        scene.Play("5");
+        scene.Play("Gun2");
+        Assert.Equal(2, Play.Count("♪ drum"));
+    }
+
+    [Fact]
+    public void MissileFillingTheGapClearsTheRow()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("130");
+        Assert.Equal(8, Play.Bricks());
+
+        Play.FireUnderLowestGap(scene);
+        Assert.Equal(4, Play.Bricks());
+        Assert.Equal("10", scene.main.scoreText.text);
+        Assert.Equal((1, 1), (MainGame.line, MainGame.combo));
+        Assert.Equal(0.05f, scene.fever.feverGauge.fillAmount);
+        Assert.Equal(1, Play.Count("♪ star"));
+    }
+
+    [Fact]
+    public void ThreeClearedLinesMakeTheBricksFallFaster()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("300");
+        for (int i = 0; i < 3; i++)
+            Play.FireUnderLowestGap(scene);
+        Assert.Equal(1, MainGame.levelup);
+        Assert.Equal(1.02f, MainGame.movespeed);
+    }
+
+    [Fact]
+    public void PauseStopsTheGameAndResumeGoesOn()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("130");
+        scene.Play("pausePanel");
+        Assert.True(scene.main.panelPause.activeSelf);
+        Assert.False(scene.music.isPlaying);
+        int bricks = Play.Bricks();
+        scene.Play("100");
+        scene.Play("Gun1");
+        Assert.Equal(bricks, Play.Bricks());
+        Assert.Equal(0, Play.Count("♪ drum"));
+
+        scene.Play("pauseClose");
+        Assert.False(scene.main.panelPause.activeSelf);
+        Assert.True(scene.music.isPlaying);
+        scene.Play("100");
+        Assert.True(Play.Bricks() > bricks);
+    }
+
+    [Fact]
+    public void ReplayFromThePauseStartsAfresh()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("300");
+        Play.FireUnderLowestGap(scene);
+        scene.Play("pausePanel");
+        scene.Play("replay");
+        scene.Play("1");
+        Assert.False(scene.main.panelPause.activeSelf);
+        Assert.Equal(0, Play.Bricks());
+        Assert.Equal("0", scene.main.scoreText.text);
+        Assert.NotNull(GameObject.Find("GameStart"));
+        Assert.Equal(2, Play.Count("♪ gamestart"));
+    }
+
+    [Fact]
+    public void HomeLoadsTheStartSceneKeepingGameManager()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("130");
+        scene.Play("backHome");
+        Assert.Equal("StartScene", SceneManager.GetActiveScene().name);
+        Assert.NotNull(GameObject.Find("GameManager"));
+        Assert.Null(GameObject.Find("MainGame"));
+    }
+}
