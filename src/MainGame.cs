@@ -345,6 +345,11 @@ public class MainGame : MonoBehaviour {
                 {
 					brickflag = true;
 					GlobalMono.bk_ay[j, i + 1] = GlobalMono.bk_ay[j, i];
+					if (GlobalMono.bk_ay[j, 11] != null)  // 맨 아래 줄에 브릭이 닿으면 게임 종료 
+					{
+						IsGameover = true;
+						GlobalMono.brickstop = true;
+					}
 					if (i == 0)
 					{
 						GlobalMono.bk_ay[j, i] = null;

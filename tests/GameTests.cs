@@ -114,4 +114,66 @@ public class GameTests
         Assert.NotNull(GameObject.Find("GameManager"));
         Assert.Null(GameObject.Find("MainGame"));
     }
+
+    [Fact]
+    public void BricksAtTheBottomEndTheGameAndSaveIt()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("1");
+        GameManager.instance.gameCount = 4;
+        Play.UntilGameOver(scene);
+        scene.Play("1");
+        Assert.NotNull(GameObject.Find("GameOver"));
+        Assert.Equal(1, Play.Count("♪ gameover"));
+        Assert.Equal(0.5f, scene.music.pitch);
+        Assert.False(scene.main.panelResult.activeSelf);
+
+        scene.Play("180");
+        Assert.Null(GameObject.Find("GameOver"));
+        Assert.True(scene.main.panelResult.activeSelf);
+        Assert.Equal(("0", "0"), (scene.main.resultScore.text, scene.main.resultNote.text));
+        Assert.Equal(1, Play.Count("[ad] interstitial"));
+        GameManager.instance.gameCount = 0;
+        GameManager.instance.LoadGameData();
+        Assert.Equal(5, GameManager.instance.gameCount);
+    }
+
+    [Fact]
+    public void ReplayFromTheResultPanelStartsAfresh()
+    {
+        GameScene scene = Play.Scene();
+        Play.UntilGameOver(scene);
+        scene.Play("181");
+        Assert.True(scene.main.panelResult.activeSelf);
+        Assert.Equal(0, Play.Count("[ad]"));
+        scene.Play("replay");
+        scene.Play("1");
+        Assert.False(scene.main.panelResult.activeSelf);
+        Assert.Equal(0, Play.Bricks());
+        Assert.NotNull(GameObject.Find("GameStart"));
+        scene.Play("200");
+        Assert.True(Play.Bricks() > 0);
+    }
+
+    [Fact]
+    public void ContinueAfterRewardedAdKeepsTheScoreAndOffersNoAdNextTime()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("130");
+        Play.FireUnderLowestGap(scene);
+        Play.UntilGameOver(scene);
+        scene.Play("181");
+        scene.Play("showRewardedAds");
+        scene.Play("1");
+        Assert.Equal(1, Play.Count("[ad] rewarded"));
+        Assert.False(scene.main.panelResult.activeSelf);
+        Assert.Equal(0, Play.Bricks());
+        Assert.Equal("10", scene.main.scoreText.text);
+
+        Play.UntilGameOver(scene);
+        scene.Play("181");
+        Assert.True(scene.main.panelResultNoAds.activeSelf);
+        Assert.False(scene.main.panelResult.activeSelf);
+        Assert.Equal("10", scene.main.resultScore.text);
+    }
 }

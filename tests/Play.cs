@@ -36,4 +36,10 @@ public static class Play
         scene.Play("Gun" + (gap + 1));
         scene.Play("40");
     }
+
+    public static void UntilGameOver(GameScene scene)
+    {
+        for (int i = 0; i < 2000 && !MainGame.IsGameover; i++)
+            scene.Play("1");
+    }
 }
