@@ -47,7 +47,9 @@ public class GameScene
         move.lightening = Prefab("lightening");
         move.brick = brick;
         move.iceBullet = Prefab("iceBullet");
+        move.iceBullet.AddComponent<IceBullet>();
         move.dizzyEffect = Prefab("dizzyEffect");
+        move.dizzyEffect.AddComponent<DizzyEffect>();
         move.smoke = Prefab("smoke");
         move.helmet = Prefab("helmet");
 

@@ -28,13 +28,31 @@ public static class Play
         return GlobalMono.bk_ay.Cast<string>().Count(name => name != null);
     }
 
+    public static int LowestRow()
+    {
+        return Enumerable.Range(0, 12).Last(r => Enumerable.Range(0, 5).Any(c => GlobalMono.bk_ay[c, r] != null));
+    }
+
+    public static int Gap(int row)
+    {
+        return Enumerable.Range(0, 5).First(c => GlobalMono.bk_ay[c, row] == null);
+    }
+
     // 가장 아래 줄의 빈 칸 아래 총을 쏘고 미사일이 닿을 때까지 기다린다
     public static void FireUnderLowestGap(GameScene scene)
     {
-        int row = Enumerable.Range(0, 12).Last(r => Enumerable.Range(0, 5).Any(c => GlobalMono.bk_ay[c, r] != null));
-        int gap = Enumerable.Range(0, 5).First(c => GlobalMono.bk_ay[c, row] == null);
-        scene.Play("Gun" + (gap + 1));
+        scene.Play("Gun" + (Gap(LowestRow()) + 1));
         scene.Play("40");
+    }
+
+    // 브릭 하나를 특수 브릭으로 바꾼다, MainGame 이 만들 때처럼
+    public static void Plant(GameObject prefab, int col, int row)
+    {
+        GameObject brick = GameObject.Find(GlobalMono.bk_ay[col, row]);
+        GameObject special = GameObject.Instantiate(prefab, brick.transform.position, Quaternion.identity);
+        special.name = prefab.name;
+        GameObject.Destroy(brick);
+        GlobalMono.bk_ay[col, row] = special.name;
     }
 
     public static void UntilGameOver(GameScene scene)
