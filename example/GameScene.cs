@@ -40,18 +40,18 @@ public class GameScene
         scene.fever.feverGauge = Add<Image>("FeverGauge");
 
         GameObject brick = Brick("Brick");
-        GameObject missile = Prefab("Missile");
+        GameObject missile = Engine.Prefab("Missile");
         missile.AddComponent<Collider>();
         Missilemove move = missile.AddComponent<Missilemove>();
-        move.breakEffect = Prefab("breakEffect");
-        move.lightening = Prefab("lightening");
+        move.breakEffect = Engine.Prefab("breakEffect");
+        move.lightening = Engine.Prefab("lightening");
         move.brick = brick;
-        move.iceBullet = Prefab("iceBullet");
+        move.iceBullet = Engine.Prefab("iceBullet");
         move.iceBullet.AddComponent<IceBullet>();
-        move.dizzyEffect = Prefab("dizzyEffect");
+        move.dizzyEffect = Engine.Prefab("dizzyEffect");
         move.dizzyEffect.AddComponent<DizzyEffect>();
-        move.smoke = Prefab("smoke");
-        move.helmet = Prefab("helmet");
+        move.smoke = Engine.Prefab("smoke");
+        move.helmet = Engine.Prefab("helmet");
 
         MainGame main = scene.main = Add<MainGame>("MainGame");
         main.gameObject.AddComponent<AudioSource>();
@@ -61,8 +61,8 @@ public class GameScene
         main.SBrick_double = Brick("SBrick_double");
         main.SBrick_reverse = Brick("SBrick_reverse");
         main.SBrick_smoke = Brick("SBrick_smoke");
-        main.GameStart = Prefab("GameStart");
-        main.GameOver = Prefab("GameOver");
+        main.GameStart = Engine.Prefab("GameStart");
+        main.GameOver = Engine.Prefab("GameOver");
         main.panelResult = new GameObject("panelResult");
         main.panelResultNoAds = new GameObject("panelResultNoAds");
         main.panelPause = new GameObject("panelPause");
@@ -80,16 +80,17 @@ public class GameScene
 
         EmitFire1 guns = scene.guns = Add<EmitFire1>("EmitFire1");
         guns.Missile = missile;
-        guns.icefeak = Prefab("icefeak");
-        guns.reverseIcon = Prefab("reverseIcon");
+        guns.icefeak = Engine.Prefab("icefeak");
+        guns.reverseIcon = Engine.Prefab("reverseIcon");
         guns.freezeText = Enumerable.Range(1, 5).Select(i => Add<Text>("freezeText" + i)).ToArray();
         guns.reverseText = Enumerable.Range(1, 5).Select(i => Add<Text>("reverseText" + i)).ToArray();
         guns.hitSound = guns.freezeSound = sound;
-        main.drumSprite = Enumerable.Range(1, 5).Select(i => Add<SpriteRenderer>("Gun" + i).gameObject).ToArray();
-        foreach (GameObject gun in main.drumSprite)
+        main.drumSprite = new GameObject[5];
+        for (int i = 0; i < 5; i++)
         {
+            GameObject gun = main.drumSprite[i] = Add<SpriteRenderer>("Gun" + (i + 1)).gameObject;
             gun.AddComponent<Collider>();
-            gun.transform.position = new Vector3(Array.IndexOf(main.drumSprite, gun) - 2, -3.5f, 0);
+            gun.transform.position = new Vector3(i - 2, -3.5f, 0);
         }
         return scene;
     }
@@ -154,11 +155,6 @@ public class GameScene
     static AudioClip Clip(string name)
     {
         return new AudioClip { name = name };
-    }
-
-    static GameObject Prefab(string name)
-    {
-        return Engine.Prefab(name);
     }
 
     static GameObject Brick(string name)

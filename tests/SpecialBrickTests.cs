@@ -5,14 +5,21 @@ using Xunit;
 
 public class SpecialBrickTests
 {
+    // 가장 아래 줄의 브릭 하나를 특수 브릭으로 바꾸고 그 줄을 지운다
+    static int ClearLowestRowWith(GameScene scene, GameObject special)
+    {
+        scene.Play("130");
+        int row = Play.LowestRow(), col = (Play.Gap(row) + 1) % 5;
+        Play.Plant(special, col, row);
+        Play.FireUnderLowestGap(scene);
+        return col;
+    }
+
     [Fact]
     public void FreezeBrickFreezesTheGunBelowUntilThreeTaps()
     {
         GameScene scene = Play.Scene();
-        scene.Play("130");
-        int row = Play.LowestRow(), col = (Play.Gap(row) + 1) % 5;
-        Play.Plant(scene.main.SBrick_freeze, col, row);
-        Play.FireUnderLowestGap(scene);
+        int col = ClearLowestRowWith(scene, scene.main.SBrick_freeze);
         scene.Play("40");
         Assert.NotNull(GameObject.Find("iceFeak"));
         Assert.Equal("3", scene.guns.freezeText[col].text);
@@ -31,10 +38,7 @@ public class SpecialBrickTests
     public void ReverseBrickSwapsAGunPairForThreeShots()
     {
         GameScene scene = Play.Scene();
-        scene.Play("130");
-        int row = Play.LowestRow(), col = (Play.Gap(row) + 1) % 5;
-        Play.Plant(scene.main.SBrick_reverse, col, row);
-        Play.FireUnderLowestGap(scene);
+        int col = ClearLowestRowWith(scene, scene.main.SBrick_reverse);
         int pair = Math.Min(col, 3);
         Assert.Equal("3", scene.guns.reverseText[pair].text);
         Assert.NotNull(GameObject.Find("reverse"));
