@@ -14,6 +14,7 @@ public class GameScene
     public UIManager fever;
     public AudioSource music;
 
+    static readonly string[] specials = { "SBrick_freeze", "SBrick_double", "SBrick_reverse", "SBrick_smoke" };
     static readonly string[] buttons = { "pausePanel", "pauseClose", "replay", "backHome", "showRewardedAds" };
 
     public static GameScene Build()
@@ -135,7 +136,7 @@ public class GameScene
             for (int col = 0; col < 5; col++)
             {
                 string name = GlobalMono.bk_ay[col, row];
-                screen.Append(name == null ? '.' : name.StartsWith("SBrick_") ? char.ToUpper(name[7]) : '#');
+                screen.Append(name == null ? '.' : specials.Contains(name) ? char.ToUpper(name[7]) : '#');
             }
             screen.AppendLine();
         }
