@@ -68,11 +68,6 @@ namespace UnityEngine
             touches.Clear();
         }
 
-        internal static bool InScene(GameObject obj)
-        {
-            return obj.activeSelf && scene.Contains(obj);
-        }
-
         internal static List<T> Components<T>()
         {
             return scene.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();

@@ -113,7 +113,7 @@ namespace UnityEngine
         internal void Send(string message, params object[] args)
         {
             MethodInfo method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (method != null && Engine.InScene(gameObject))
+            if (method != null && gameObject.activeSelf && Engine.scene.Contains(gameObject))
                 method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
     }
