@@ -136,7 +136,8 @@ public class GameScene
             for (int col = 0; col < 5; col++)
             {
                 string name = GlobalMono.bk_ay[col, row];
-                screen.Append(name == null ? '.' : specials.Contains(name) ? char.ToUpper(name[7]) : '#');
+                string special = name == null ? null : specials.FirstOrDefault(name.EndsWith);
+                screen.Append(name == null ? '.' : special != null ? char.ToUpper(special[7]) : '#');
             }
             screen.AppendLine();
         }

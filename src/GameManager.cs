@@ -108,7 +108,7 @@ public class GameManager : MonoBehaviour {
         catch (Exception)
         {
 
-            return;
+            throw;
         }
         finally
         {

@@ -298,6 +298,7 @@ public class MainGame : MonoBehaviour {
         
         BkgdMusic.instance.setMode("play");
         IsInit = true;
+        IsReward = false;
         
         Initialization();
     }
@@ -388,7 +389,7 @@ public class MainGame : MonoBehaviour {
             {
                 GlobalMono.nbrick += 1;
 
-                if (GlobalMono.nbrick > 100)
+                if (GlobalMono.nbrick == int.MaxValue)
                 {
                     GlobalMono.nbrick = 0;
                 }
@@ -425,6 +426,7 @@ public class MainGame : MonoBehaviour {
 
 
 
+                    clone.name = GlobalMono.nbrick + clone.name;  // 같은 종류의 특수 브릭끼리 이름이 겹치지 않게
                     GlobalMono.bk_ay[i, 0] = clone.name;
                 }
                 else

@@ -172,24 +172,24 @@ public class Missilemove : MonoBehaviour {
                     bkxpos = i - 2; //-2 -1 0 1 2
                     bkypos = clone.transform.position.y;
                     
-                    if(clone.name == "SBrick_freeze")
+                    if(clone.name.EndsWith("SBrick_freeze"))
                     {
                         Instantiate(iceBullet, new Vector3(bkxpos, bkypos, 2), Quaternion.identity);
                     }
-                    if(clone.name == "SBrick_reverse")
+                    if(clone.name.EndsWith("SBrick_reverse"))
                     {
                         Instantiate(dizzyEffect, new Vector3(bkxpos, bkypos, 2), Quaternion.identity);
                     }
-                    if(clone.name == "SBrick_smoke")
+                    if(clone.name.EndsWith("SBrick_smoke"))
                     {
                         Instantiate(smoke, new Vector3(0, bkypos, 0), Quaternion.identity);
                     }
-                    if(clone.name == "SBrick_double")
+                    if(clone.name.EndsWith("SBrick_double"))
                     {
                         GlobalMono.nbrick += 1;
-                        clone.name = "Brick" + GlobalMono.nbrick;
                         Destroy(clone);
                         clone = Instantiate(brick, new Vector3(bkxpos, bkypos, 2), Quaternion.identity);
+                        clone.name = "Brick" + GlobalMono.nbrick;
                         IsDouble = true;
                         GlobalMono.bk_ay[i, row] = clone.name;
 

@@ -113,8 +113,17 @@ namespace UnityEngine
         internal void Send(string message, params object[] args)
         {
             MethodInfo method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (method != null && gameObject.activeSelf && Engine.scene.Contains(gameObject))
+            if (method == null || !gameObject.activeSelf || !Engine.scene.Contains(gameObject))
+                return;
+            // as in Unity: an exception in a script goes to the log, and the frame goes on
+            try
+            {
                 method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);
+            }
+            catch (System.Exception e)
+            {
+                Debug.Log(e.GetType().Name + ": " + e.Message);
+            }
         }
     }
 

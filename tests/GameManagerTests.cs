@@ -47,4 +47,15 @@ public class GameManagerTests
         Assert.True(manager.drums[0]);
         Assert.Equal(12, manager.drums.Length);
     }
+
+    [Fact]
+    public void SaveThatCannotWriteIsReported()
+    {
+        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+        GameManager manager = Launch();
+        File.Delete(Application.persistentDataPath + "/GameData.dat");
+        Directory.CreateDirectory(Application.persistentDataPath + "/GameData.dat");
+
+        Assert.ThrowsAny<System.Exception>(() => manager.SaveGameData());
+    }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -155,8 +156,8 @@ public class GameTests
         Assert.True(Play.Bricks() > 0);
     }
 
-    [Fact]
-    public void ContinueAfterRewardedAdKeepsTheScoreAndOffersNoAdNextTime()
+    // 점수를 내고 끝난 게임을 보상 광고를 보고 이어 한다
+    static GameScene ContinueAfterAnAd()
     {
         GameScene scene = Play.Scene();
         scene.Play("130");
@@ -164,6 +165,13 @@ public class GameTests
         Play.UntilGameOver(scene);
         scene.Play("181");
         scene.Play("showRewardedAds");
+        return scene;
+    }
+
+    [Fact]
+    public void ContinueAfterRewardedAdKeepsTheScoreAndOffersNoAdNextTime()
+    {
+        GameScene scene = ContinueAfterAnAd();
         scene.Play("1");
         Assert.Equal(1, Play.Count("[ad] rewarded"));
         Assert.False(scene.main.panelResult.activeSelf);
@@ -175,5 +183,34 @@ public class GameTests
         Assert.True(scene.main.panelResultNoAds.activeSelf);
         Assert.False(scene.main.panelResult.activeSelf);
         Assert.Equal("10", scene.main.resultScore.text);
+    }
+
+    [Fact]
+    public void ReplayFromThePauseAfterAContinueStartsAfresh()
+    {
+        GameScene scene = ContinueAfterAnAd();
+        scene.Play("pausePanel");
+        scene.Play("replay");
+        scene.Play("1");
+        Assert.Equal("0", scene.main.scoreText.text);
+
+        Play.UntilGameOver(scene);
+        scene.Play("181");
+        Assert.True(scene.main.panelResult.activeSelf);
+    }
+
+    [Fact]
+    public void EveryBrickOnTheBoardKeepsItsOwnName()
+    {
+        GameScene scene = Play.Scene();
+        scene.Play("130");
+        // 긴 게임처럼 브릭 번호가 100 을 넘고, 같은 종류의 특수 브릭이 여럿 온다
+        GlobalMono.nbrick = 96;
+        scene.Play("120");
+        typeof(MainGame).GetField("sbrick_delay", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(scene.main, 0);
+        scene.Play("120");
+
+        string[] names = GlobalMono.bk_ay.Cast<string>().Where(name => name != null).ToArray();
+        Assert.Equal(names.Distinct(), names);
     }
 }

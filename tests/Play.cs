@@ -50,7 +50,7 @@ public static class Play
     {
         GameObject brick = GameObject.Find(GlobalMono.bk_ay[col, row]);
         GameObject special = GameObject.Instantiate(prefab, brick.transform.position, Quaternion.identity);
-        special.name = prefab.name;
+        special.name = GlobalMono.nbrick + prefab.name;
         GameObject.Destroy(brick);
         GlobalMono.bk_ay[col, row] = special.name;
     }

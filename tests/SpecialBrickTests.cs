@@ -67,7 +67,7 @@ public class SpecialBrickTests
         scene.Play("Gun" + (gap + 1));
         scene.Play("40");
 
-        Assert.StartsWith("Brick", GlobalMono.bk_ay[col, 1]);
+        Assert.Matches("^Brick[0-9]+$", GlobalMono.bk_ay[col, 1]);
         Assert.NotNull(GameObject.Find("helmet(Clone)"));
         Assert.Equal(1, Enumerable.Range(0, 5).Count(c => GlobalMono.bk_ay[c, 1] != null));
         Assert.Equal(below, Enumerable.Range(0, 5).Select(c => GlobalMono.bk_ay[c, 2]));
