@@ -455,7 +455,7 @@ public class MainGame : MonoBehaviour {
 
         for (int i=11; i>-1; i--)
         {
-            for (int j = 0; j < 5; j++)
+            for (int j = 0; j < max_col; j++)
             {
                 if (GlobalMono.bk_ay[j, i] != null)
                 {
